@@ -69,7 +69,7 @@ public class GUIButtonBase : MonoBehaviour {
 	/// <summary>
 	/// Lets other code trigger the action without input.
 	/// </summary>
-	public void Click() {
+	public virtual void Click() {
 		OnClick();
 	}
 

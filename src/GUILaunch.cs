@@ -4,7 +4,7 @@ using UnityEngine;
 /// Runs in the editor too, so the texture swap shows without playing.
 /// </summary>
 [ExecuteInEditMode]
-public class GUILaunch : AnButton {
+public class GUILaunch : GUIButtonBase {
 
     public Texture XPeria;
 

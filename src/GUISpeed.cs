@@ -33,7 +33,7 @@ public class GUISpeed : MonoBehaviour {
                 // Turns red below 110% of stall speed, but only while flying, so a parked or
                 // taxiing aircraft stays green. With stall speed 50 the limit is 55.
                 if (Level.ActiveLevel.ActiveAircraft.Velocita < Level.ActiveLevel.ActiveAircraft.StallSpeed * 1.1f &&
-                    Level.ActiveLevel.ActiveAircraft.Stato == eAirplaneState.FLYING) {
+                    Level.ActiveLevel.ActiveAircraft.Stato == eAereoState.NORMALE) {
                     GetComponent<GUIText>().material = RedMaterial;
                 }
                 else {

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// A panel of controls that slides to show one page at a time.
+/// </summary>
+public class SlidePanelBase : MonoBehaviour
+{
+	public virtual void SetPage(float x, float y)
+	{
+		transform.localPosition = new Vector3(x, y, transform.localPosition.z);
+	}
+}
