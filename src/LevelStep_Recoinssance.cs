@@ -51,9 +51,7 @@ public class LevelStep_Recoinssance : LevelStep
 			}
 			else
 			{
-				// The grace resets to Duration here but starts at 3 seconds, so after the first
-				// descent the allowed time above AltLimit becomes Duration.
-				this.timeLeft = this.Duration;
+				this.timeLeft = 3f;
 			}
 		}
 	}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class LevelStep_DestroyTarget : LevelStep
+{
+	private DestroyableTarget target;
+
+	public override void Start()
+	{
+		base.Start();
+		// Kept from the start: the target leaves the scene when it is destroyed.
+		target = this.TargetGO.GetComponentInChildren<DestroyableTarget>();
+	}
+
+	public override void Update()
+	{
+		if (target.Destroyed)
+		{
+			this.Accomplished = true;
+			Level.ActiveLevel.NextStep();
+		}
+	}
+}
