@@ -398,10 +398,11 @@ public class AircraftBase  : ReplayObject
         GetComponent<Rigidbody>().angularDrag = 0.4f;
 
         // Unlike Collisione, the intact model stays visible. Engine and ground-collision meshes
-        // are hidden, and only the front and right wheel colliders are disabled.
+        // are hidden, and the wheel colliders are disabled.
         MeshHelper.HideMesh(goEngineMeshes);
         MeshHelper.HideMesh(goGroundCollision);
         goWheelFront.GetComponent<Collider>().enabled = false;
+        goWheelLeft.GetComponent<Collider>().enabled = false;
         goWheelRight.GetComponent<Collider>().enabled = false;
         wingDxTrailRenderer.enabled = false;
         wingSxTrailRenderer.enabled = false;

@@ -11,6 +11,7 @@ public class AndroidLVL : MonoBehaviour
     IEnumerator Start()
     {
         yield return null;
+        CheckLicense();
     }
 
     /// <summary>

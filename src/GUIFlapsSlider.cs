@@ -290,7 +290,7 @@ public class GUIFlapsSlider : MonoBehaviour {
     }
 
     /// <summary>
-    /// Snaps to quarter steps; the top band starts at 0.785, not halfway.
+    /// Snaps to quarter steps; each band starts halfway between two steps.
     /// </summary>
     private float GetNearestValue(float Value)
     {
@@ -300,7 +300,7 @@ public class GUIFlapsSlider : MonoBehaviour {
             return 0.25f;
         if (Value >= (0.375f) && Value < (0.625f))
             return 0.50f;
-        if (Value >= (0.625f) && Value < (0.785f))
+        if (Value >= (0.625f) && Value < (0.875f))
             return 0.75f;
         return 1.0f;
     }
@@ -316,7 +316,7 @@ public class GUIFlapsSlider : MonoBehaviour {
             return 10.0f;
         if (Value >= (0.375f) && Value < (0.625f))
             return 15.0f;
-        if (Value >= (0.625f) && Value < (0.785f))
+        if (Value >= (0.625f) && Value < (0.875f))
             return 25.0f;
         return 40.0f;
     }

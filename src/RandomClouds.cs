@@ -14,15 +14,14 @@ public class RandomClouds : MonoBehaviour {
 		System.Random rand = new System.Random();
 		
 		ParticleEmitter pe = this.gameObject.GetComponent<ParticleEmitter>();
+		Vector3 start = transform.position;
 		
-		// The loop runs Quantity + 1 times because of the <= bound.
-		for(int i=0;i<=Quantity;i++){
+		for(int i=0;i<Quantity;i++){
 			float x = (float)rand.NextDouble()* HalfSideWidth * 2.0f;
 			float z = (float)rand.NextDouble()* HalfSideWidth * 2.0f;
 			float y = Random.Range(HeightMin, HeightMax);
-			// Each emit moves the emitter itself, so offsets pile up: every cloud is placed
-			// relative to the previous one, not the start point.
-			transform.position = new Vector3(transform.position.x + x - HalfSideWidth,  y,  transform.position.z + z - HalfSideWidth);
+			// Each emit is at the emitter itself, so it is moved around the start point.
+			transform.position = new Vector3(start.x + x - HalfSideWidth,  y,  start.z + z - HalfSideWidth);
 			
 			pe.Emit();
 		}

@@ -75,12 +75,11 @@ public class Repetitions {
                     break;
                 }
 
-                currentRepetitionCount -= currentRepetition.repetitions;
-                
-                // On the last stage the index stays put, so an exhausted final stage keeps its
-                // negative remainder and CanRepeat returns false.
+                // On the last stage the index and the count stay put, so an exhausted final stage
+                // stays spent and CanRepeat returns false.
                 if ((i + 1) < repetitions.Length)
                 {
+                    currentRepetitionCount -= currentRepetition.repetitions;
 					currentRepetitionIndex = i + 1;
                     currentRepetition = repetitions[(i + 1)];
                 }

@@ -39,5 +39,6 @@ public class ReplayObject : MonoBehaviour {
 		return Frame;
 	}
 	public static void CreateInstance(string resourceName){
+		Instantiate(Resources.Load(resourceName));
 	}
 }

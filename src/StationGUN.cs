@@ -30,6 +30,7 @@ public class StationGUN : EnBase {
 		if (Ammo == 0) {
 			Acquired = false;
 			enabled = false;
+			yield break;
 		}
 		// Stops Update from starting a second Launch during the wait.
 		firing = true;

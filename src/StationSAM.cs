@@ -36,6 +36,7 @@ public class StationSAM : EnBase {
 		if (Ammo == 0) {
 			Acquired = false;
 			enabled = false;
+			yield break;
 		}
 		// Stops Update from starting a second Launch during the wait.
 		firing = true;
