@@ -5,8 +5,8 @@ using UnityEngine;
 /// </summary>
 public class MissileSAM : MonoBehaviour {
 	public int Damage = 100;
-	public float HitDistance = 10f;
 
+	private const float HitDistance = 10f;
 	private GameObject target;
 	private float speed;
 

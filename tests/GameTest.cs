@@ -86,6 +86,16 @@ public abstract class GameTest
             wheel.GetComponent<WheelCollider>().ground = ground;
     }
 
+    // On the deck with the hook down: the hook meets the wire, and the arrest runs its course.
+    protected void CatchWire(string wire)
+    {
+        Ground(S.Ponte.GetComponent<Collider>());
+        S.Aircraft.HookEnabled = true;
+        Run(0.5f);
+        S.Hook.SendMessage("OnTriggerEnter", GameObject.Find(wire).GetComponent<Collider>());
+        Run(2.5f);
+    }
+
     protected Rigidbody Body
     {
         get { return S.AircraftGo.GetComponent<Rigidbody>(); }

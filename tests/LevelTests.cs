@@ -13,13 +13,9 @@ public class LevelTests : GameTest
     {
         QualitySettings.SetQualityLevel(3);
         Play<Level_F18_CarrierLanding>(s => { s.Level.StartZ = -100; s.Level.StartY = 20; s.Level.StartSpeed = 60; });
-        Ground(S.Ponte.GetComponent<Collider>());
-        S.Aircraft.HookEnabled = true;
-        Run(0.5f);
-        Assert.Equal(eAereoState.INPONTE, S.Aircraft.Stato);
-        S.Hook.SendMessage("OnTriggerEnter", GameObject.Find("cavo3").GetComponent<Collider>());
+        CatchWire("cavo3");
         Assert.Equal(3, S.Aircraft.WireNumber);
-        Run(2.5f);
+        Assert.Equal(eAereoState.INPONTE, S.Aircraft.Stato);
         Assert.True(S.Aircraft.Velocita < 1);
         Assert.True(S.Level.Steps[0].Accomplished);
         Assert.Equal(eGameState.WIN, Master.GameState);
@@ -136,11 +132,7 @@ public class LevelTests : GameTest
         Assert.Equal("12,345", Text("GUIScore"));
         S.AircraftGo.transform.position = new Vector3(0, 20, -100);
         Body.velocity = new Vector3(0, 0, 60);
-        Ground(S.Ponte.GetComponent<Collider>());
-        S.Aircraft.HookEnabled = true;
-        Run(0.5f);
-        S.Hook.SendMessage("OnTriggerEnter", GameObject.Find("cavo1").GetComponent<Collider>());
-        Run(2.5f);
+        CatchWire("cavo1");
         Assert.Equal(eGameState.WIN, Master.GameState);
         Assert.Equal("12,345", Text("WINScore"));
         Assert.Equal("02:05", Text("WINTime"));

@@ -8,11 +8,7 @@ public class SystemTests : GameTest
     public void ReplayPlaysTheRecordingBackThroughTheReplayCamera()
     {
         Play<Level_F18_CarrierLanding>(s => { s.Level.StartZ = -100; s.Level.StartY = 20; s.Level.StartSpeed = 60; });
-        Ground(S.Ponte.GetComponent<Collider>());
-        S.Aircraft.HookEnabled = true;
-        Run(0.5f);
-        S.Hook.SendMessage("OnTriggerEnter", GameObject.Find("cavo1").GetComponent<Collider>());
-        Run(2.5f);
+        CatchWire("cavo1");
         Assert.Equal(eGameState.WIN, Master.GameState);
 
         ((Level_Replay)S.Level).StartReplay();
