@@ -97,7 +97,7 @@ public class Scene
         s.Level.StartZ = -2000;
         s.Level.StartY = 120;
         s.Level.StartSpeed = 80;
-        s.Level.StartPotenza = 0.5f;
+        s.Level.StartPotenza = 0.16f;
         s.Level.StartCarrello = eGearState.DOWN;
 
         Resources.Add("Materials/TerrainF18", new Material());

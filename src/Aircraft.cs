@@ -8,28 +8,29 @@ using System.Collections;
 public class Aircraft : AircraftBase
 {
     private bool launched = false;
+    private float sink = 0;
 
     protected virtual void FixedUpdate()
     {
-        if (Stato == eAereoState.ESPLOSO || Stato == eAereoState.COLLISIONETERRA)
+        if (Wrecked)
             return;
 
-        SetPotenza(InputManager.ActiveInputManager.Potenza);
-        SetFlaps(InputManager.ActiveInputManager.Flaps);
-        AirBrake = InputManager.ActiveInputManager.Airbrake;
+        InputManager input = InputManager.ActiveInputManager;
+        SetPotenza(input.Potenza);
+        SetFlaps(input.Flaps);
+        AirBrake = input.Airbrake;
+        AsseH = input.AsseH;
+        AsseV = input.AsseV;
         SetTail();
         SetAirbrake();
 
-        if (Stato == eAereoState.SPAWNING)
+        // The spawn itself moved the aircraft: that move is no speed. The state stays SPAWNING a
+        // moment, so the wheels see the spawn before they touch down.
+        if (Stato == eAereoState.SPAWNING && wheelTouchesTimeLeft > 0)
         {
-            // The spawn itself moved the aircraft: that move is no speed. The state stays
-            // SPAWNING a moment, so the wheels see the spawn before they touch down.
             lastPosition = transform.position;
-            if (wheelTouchesTimeLeft > 0)
-            {
-                wheelTouchesTimeLeft -= Time.deltaTime;
-                return;
-            }
+            wheelTouchesTimeLeft -= Time.deltaTime;
+            return;
         }
         wheelTouchesTimeLeft = 0.3f;
 
@@ -55,6 +56,7 @@ public class Aircraft : AircraftBase
                 wheelTouches++;
             }
         }
+        bool flying = Stato == eAereoState.NORMALE;
         if (ground == null)
             Stato = eAereoState.NORMALE;
         else if (ground.name == "ponte")
@@ -63,6 +65,21 @@ public class Aircraft : AircraftBase
             Stato = eAereoState.ATERRA;
         if (ground != null)
             AtterratoIn = ground.transform.root.name;
+
+        if (Master.Replay)
+            return;
+
+        // Touchdown: the gear must be down, and neither the speed nor the sink past its limit.
+        if (flying && ground != null && (LandingGearState != eGearState.DOWN || -Velocity.y > MaxVerticalLandingSpeed ||
+            Velocita > (ground.name == "ponte" ? MaxCarrierLandingSpeed : MaxLandingSpeed)))
+        {
+            CollisioneTerra();
+            return;
+        }
+
+        // Held by the catapult or the wire.
+        if (GetComponent<FixedJoint>() == null)
+            Fly();
 
         if (launched && Stato == eAereoState.NORMALE)
         {
@@ -84,12 +101,51 @@ public class Aircraft : AircraftBase
         }
     }
 
+    public bool Wrecked
+    {
+        get { return Stato == eAereoState.ESPLOSO || Stato == eAereoState.COLLISIONETERRA; }
+    }
+
+    /// <summary>
+    /// One step of flight: the stick turns the aircraft (in the air it rolls and pitches, and the
+    /// bank turns it; on the ground it rolls level and steers), the speed eases toward what the
+    /// throttle and the airbrake give, and below the stall speed it sinks.
+    /// </summary>
+    private void Fly()
+    {
+        float dt = Time.deltaTime;
+        Rigidbody body = GetComponent<Rigidbody>();
+        float stallSpeed = StallSpeed - Flaps * CoefficientePortanzaFlap;
+        float speed = (body.velocity - Vector3.down * sink).magnitude;
+        float step = 10 * Accelerazione * dt;
+        speed += Mathf.Clamp((Potenza - AirBrake * Resistenza) * InitialMaxSpeed - speed, -step, step);
+
+        if (Stato == eAereoState.NORMALE)
+        {
+            float bank = transform.eulerAngles.z * Mathf.Deg2Rad;
+            transform.rotation = Quaternion.Euler(0, -Mathf.Sin(bank) * 30 * dt, 0) * transform.rotation *
+                                 Quaternion.Euler(-AsseV * 45 * SpeedFactorV * dt, 0, -AsseH * 90 * SpeedFactorH * dt);
+        }
+        else
+        {
+            Vector3 angles = transform.eulerAngles;
+            float nose = AsseV > 0 && speed > stallSpeed ? angles.x - AsseV * 45 * SpeedFactorV * dt : 0;
+            transform.eulerAngles = new Vector3(nose, angles.y + AsseH * 30 * dt, 0);
+        }
+
+        sink = Stato == eAereoState.NORMALE && speed < stallSpeed ? 9.81f * (1 - speed / stallSpeed) : 0;
+        body.velocity = transform.forward * speed + Vector3.down * sink;
+    }
+
     /// <summary>
     /// The hook has caught wire number wire: the aircraft is brought to a stop on the deck.
     /// </summary>
     public void AgganciatoCavo(int wire)
     {
+        if (Agganciato)
+            return;
         Agganciato = true;
+        gameObject.AddComponent<FixedJoint>();
         WireNumber = wire;
         StartCoroutine(Arresto());
     }
@@ -107,10 +163,12 @@ public class Aircraft : AircraftBase
     }
 
     /// <summary>
-    /// Catapult launch: full power and the catapult's push; the launch smoke stops once airborne.
+    /// Catapult launch: the catapult lets go and pushes at full power; the launch smoke stops once
+    /// airborne.
     /// </summary>
     public void Lancio()
     {
+        Destroy(GetComponent<FixedJoint>());
         InputManager.ActiveInputManager.Potenza = 1;
         if (goSmokeLaunch != null)
             goSmokeLaunch.GetComponent<ParticleEmitter>().emit = true;

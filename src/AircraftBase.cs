@@ -279,6 +279,8 @@ public class AircraftBase  : ReplayObject
             //don't play engine audio if the aircraft exploded
             if (Stato != eAereoState.ESPLOSO)
                 goAudioTurbina.GetComponent<AudioSource>().Play();
+            if (Stallo)
+                goAudioAlarm.GetComponent<AudioSource>().Play();
 
             if (audioGearPlaying)
                 goAudioGear.GetComponent<AudioSource>().Play();
@@ -538,7 +540,9 @@ public class AircraftBase  : ReplayObject
         goModel.GetComponent<Animation>()["gear"].speed = -1;
         goModel.GetComponent<Animation>().CrossFade("gear");
         LandingGearState = eGearState.TODOWN;
+        SetMovingGear(true);
         yield return new WaitForSeconds(5);
+        SetMovingGear(false);
         GearDown();
     }
 
@@ -556,8 +560,18 @@ public class AircraftBase  : ReplayObject
         // Retracting also stows the hook. The wheel colliders are shrunk only after the 5 second
         // wait, in GearUp.
         HookEnabled = false;
+        SetMovingGear(true);
         yield return new WaitForSeconds(5);
+        SetMovingGear(false);
         GearUp();
+    }
+
+    // The gear icon fades in while the gear moves.
+    private void SetMovingGear(bool moving)
+    {
+        GUITextureGear gearIcon = Level.ActiveLevel.Gui.GetComponentInChildren<GUITextureGear>();
+        if (gearIcon != null)
+            gearIcon.MovingGear = moving;
     }
 
     public virtual void AnimWingsDown()

@@ -85,7 +85,7 @@ public class Level : MonoBehaviour
         ActiveAircraftGo.GetComponent<Rigidbody>().velocity = ActiveAircraftGo.transform.forward * StartSpeed;
         InputManager.ActiveInputManager.Potenza = StartPotenza;
         ActiveAircraft.LandingGearState = StartCarrello;
-        if (StartCarrello == eGearState.DOWN)
+        if (StartCarrello == eGearState.DOWN || StartCarrello == eGearState.TODOWN)
             ActiveAircraft.ShowLandingGears();
         else
             ActiveAircraft.HideLandingGears();

@@ -12,6 +12,8 @@ public class LevelStep_TakeOffCarrier : LevelStep_TakeOff
 		StartPosition = new Vector3(Level.ActiveLevel.StartX, Level.ActiveLevel.StartY, Level.ActiveLevel.StartZ);
 		StartAngle = Level.ActiveLevel.StartRotationY;
 		base.Start();
+		// The catapult holds the aircraft until the launch.
+		Level.ActiveLevel.ActiveAircraftGo.AddComponent<FixedJoint>();
 		Level.ActiveLevel.GUIControls.GetComponentInChildren<GUILaunch>().enabled = true;
 	}
 }

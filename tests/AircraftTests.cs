@@ -11,7 +11,7 @@ public class AircraftTests : GameTest
         InputManager.ActiveInputManager.Potenza = 1;
         InputManager.ActiveInputManager.Flaps = 40;
         InputManager.ActiveInputManager.Airbrake = 1;
-        a.AsseH = 1;
+        Input.axes["Horizontal"] = 1;
         Run(1);
         Assert.Equal(1.65f, a.goAudioTurbina.GetComponent<AudioSource>().pitch, 4);
         Assert.Equal(1.6f, a.goBurnDx.transform.localScale.y, 4);
@@ -21,16 +21,16 @@ public class AircraftTests : GameTest
         Assert.Equal(345f, a.goAileronRight.transform.localEulerAngles.x, 2);
         Assert.Equal(345f, a.goRudder.transform.localEulerAngles.y, 2);
 
-        a.AsseH = 0;
-        a.AsseV = 1;
-        Run(0.02f);
+        Input.axes["Horizontal"] = 0;
+        Input.axes["Vertical"] = 1;
+        Run(0.04f);
         Assert.Equal(15f, a.goAileronRight.transform.localEulerAngles.x, 2);
         Assert.Equal(20f, a.goRudderV.transform.localEulerAngles.x, 2);
 
         a.AileronRudder = false;
-        a.AsseH = 1;
-        a.AsseV = 0;
-        Run(0.02f);
+        Input.axes["Horizontal"] = 1;
+        Input.axes["Vertical"] = 0;
+        Run(0.04f);
         Assert.Equal(30f, a.goAileronLeft.transform.localEulerAngles.x, 2);
         Assert.Equal(330f, a.goAileronRight.transform.localEulerAngles.x, 2);
         Assert.Equal(345f, a.goRudder.transform.localEulerAngles.y, 2);
@@ -40,29 +40,105 @@ public class AircraftTests : GameTest
     }
 
     [Fact]
-    public void GearGoesDownAndUpInFiveSecondsAndStowsTheHook()
+    public void StickTurnsAndClimbsThrottleAndAirbrakeSetTheSpeedAndAStallSinks()
+    {
+        Fly(0, 1000, 100, new LevelStep());
+        Run(0.5f);
+        InputManager.ActiveInputManager.Airbrake = 1;
+        Run(1);
+        Assert.InRange(Body.velocity.magnitude, 89f, 91f);
+        InputManager.ActiveInputManager.Airbrake = 0;
+        Input.keysHeld.Add("e");
+        Run(2);
+        Assert.True(Body.velocity.magnitude > 105);
+        Input.keysHeld[0] = "q";
+        Run(8);
+        Assert.InRange(Body.velocity.magnitude, 55f, 65f);
+        Assert.True(Body.velocity.y < -1.5f);
+
+        Input.axes["Vertical"] = 1;
+        Run(1);
+        Assert.InRange(S.AircraftGo.transform.eulerAngles.x, 313f, 317f);
+        Assert.True(Body.velocity.y > 25);
+        Input.axes["Vertical"] = 0;
+        Input.axes["Horizontal"] = 1;
+        Run(0.5f);
+        Input.axes["Horizontal"] = 0;
+        float heading = S.AircraftGo.transform.eulerAngles.y;
+        Run(1);
+        Assert.InRange(S.AircraftGo.transform.eulerAngles.z, 313f, 317f);
+        Assert.InRange(S.AircraftGo.transform.eulerAngles.y - heading, 18f, 24f);
+
+        Ground(Col("field"));
+        heading = S.AircraftGo.transform.eulerAngles.y;
+        Input.axes["Horizontal"] = Input.axes["Vertical"] = 1;
+        Run(1);
+        Assert.Equal(0f, S.AircraftGo.transform.eulerAngles.x, 3);
+        Assert.Equal(0f, S.AircraftGo.transform.eulerAngles.z, 3);
+        Assert.InRange(S.AircraftGo.transform.eulerAngles.y - heading, 28f, 31f);
+    }
+
+    [Theory]
+    [InlineData(false, 80, 0, "runway", true)]
+    [InlineData(true, 210, 0, "runway", true)]
+    [InlineData(true, 170, 0, "ponte", true)]
+    [InlineData(true, 80, 20, "runway", true)]
+    [InlineData(true, 170, 5, "runway", false)]
+    public void TouchdownPastALimitOrWithoutTheGearCrashes(bool gear, float speed, float noseDown, string ground, bool crash)
+    {
+        Fly(0, 50, speed, new LevelStep());
+        if (!gear)
+            S.Aircraft.GearUp();
+        Run(0.5f);
+        S.AircraftGo.transform.eulerAngles = new Vector3(noseDown, 0, 0);
+        Run(0.04f);
+        Ground(ground == "ponte" ? S.Ponte.GetComponent<Collider>() : Col(ground));
+        Run(0.1f);
+        Assert.Equal(crash, S.Aircraft.Stato == eAereoState.COLLISIONETERRA);
+        Assert.Equal(crash ? eGameState.GAMEOVER : eGameState.PLAYING, Master.GameState);
+        Assert.True(S.Aircraft.goModel.active);
+    }
+
+    [Fact]
+    public void PilotKeysMoveTheGearInFiveSecondsAndTheHook()
     {
         Play<Level_F18_CarrierLanding>(s => s.Level.StartCarrello = eGearState.UP);
+        GUITextureGear icon = Scene.Part("gearIcon", S.Gui).AddComponent<GUITextureGear>();
+        icon.gameObject.AddComponent<GUITexture>().texture = new Texture2D(64, 64);
         WheelCollider front = S.Aircraft.goWheelFront.GetComponent<WheelCollider>();
         Assert.Equal(0f, front.radius);
         Assert.False(S.Aircraft.goLandingMeshesOn[0].GetComponent<MeshRenderer>().enabled);
 
-        S.Aircraft.SetLandingGearDown();
+        Input.keysDown.Add("g");
+        Run(0.02f);
         Assert.Equal(-1f, S.Aircraft.goModel.GetComponent<Animation>()["gear"].speed);
         Assert.Equal(eGearState.TODOWN, S.Aircraft.LandingGearState);
         Assert.Equal(0.3f, front.radius);
         Assert.True(Playing(S.Aircraft.goAudioGear));
-        Run(5.1f);
+        Run(1);
+        Assert.Equal(1f, icon.CurrentAlpha);
+        Run(4.1f);
         Assert.Equal(eGearState.DOWN, S.Aircraft.LandingGearState);
+        Assert.False(icon.MovingGear);
 
-        S.Aircraft.HookEnabled = true;
-        S.Aircraft.SetLandingGearUp();
+        Input.keysDown.Add("h");
+        Run(0.02f);
+        Assert.True(S.Aircraft.HookEnabled);
+        Input.keysDown.Add("g");
+        Run(0.02f);
         Assert.False(S.Aircraft.HookEnabled);
         Assert.Equal(eGearState.TOUP, S.Aircraft.LandingGearState);
         Assert.Equal(0.3f, front.radius);
         Run(5.1f);
         Assert.Equal(eGearState.UP, S.Aircraft.LandingGearState);
         Assert.Equal(0f, front.radius);
+    }
+
+    [Fact]
+    public void GearStartingToGoDownIsShown()
+    {
+        Play<Level_F18_CarrierLanding>(s => s.Level.StartCarrello = eGearState.TODOWN);
+        Assert.Equal(0.3f, S.Aircraft.goWheelFront.GetComponent<WheelCollider>().radius);
     }
 
     [Fact]
@@ -217,7 +293,7 @@ public class AircraftTests : GameTest
         Assert.False(launch.enabled);
         Input.keysDown.Add("joystick button 1");
         Run(0.02f);
-        Assert.Equal(80f, Body.velocity.z, 2);
+        Assert.Equal(80.2f, Body.velocity.z, 2);
         Ground(null);
         Run(0.1f);
         Assert.False(S.Aircraft.goSmokeLaunch.GetComponent<ParticleEmitter>().emit);

@@ -46,7 +46,7 @@ public class EffectTests : GameTest
     [Fact]
     public void BoatTrailsEmitOnTheWaterByTheAircraftSpeed()
     {
-        Play<Level_F18_CarrierLanding>(s => s.Level.StartSpeed = 30);
+        Play<Level_F18_CarrierLanding>(s => { s.Level.StartSpeed = 30; s.Level.StartPotenza = 0.06f; });
         S.AircraftGo.GetComponent<Collisione>().IgnoreColliders = "Ocean";
         AircraftBoatTrail trail = S.AircraftGo.AddComponent<AircraftBoatTrail>();
         ParticleEmitter[] trails = new ParticleEmitter[4];
@@ -56,8 +56,9 @@ public class EffectTests : GameTest
         trail.BoatTrail1 = trails[1].gameObject;
         trail.BoatTrail2 = trails[2].gameObject;
         trail.BoatTrail3 = trails[3].gameObject;
-        Run(0.5f);
         Collider ocean = GameObject.Find("Ocean").GetComponent<Collider>();
+        Ground(ocean);
+        Run(0.5f);
         S.AircraftGo.SendMessage("OnTriggerEnter", ocean);
         S.AircraftGo.SendMessage("OnTriggerStay", ocean);
         Assert.Equal(0.2f, trails[0].transform.position.y, 4);
@@ -87,6 +88,7 @@ public class EffectTests : GameTest
         for (int i = 0; i < speeds.Length; i++)
         {
             Body.velocity = new Vector3(0, 0, speeds[i]);
+            InputManager.ActiveInputManager.Potenza = speeds[i] / 500;
             Run(0.1f);
             Assert.Equal(booms[i], Playing(boom));
             Run(0.5f);

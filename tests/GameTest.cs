@@ -34,7 +34,8 @@ public abstract class GameTest
         return S;
     }
 
-    // A plain level with these steps; the aircraft starts at (0, y, z), heading north at speed.
+    // A plain level with these steps; the aircraft starts at (0, y, z), heading north at speed,
+    // with the throttle that holds it.
     protected Scene Fly(float z, float y, float speed, params LevelStep[] steps)
     {
         return Play<Level>(s =>
@@ -42,15 +43,17 @@ public abstract class GameTest
             s.Level.StartZ = z;
             s.Level.StartY = y;
             s.Level.StartSpeed = speed;
+            s.Level.StartPotenza = speed / 500;
             s.Level.Steps.AddRange(steps);
         });
     }
 
-    // A reconnaissance of "site", 100 ahead of the hovering aircraft, then free flight.
+    // A reconnaissance of "site", 100 ahead of the aircraft standing on a field, then free flight.
     protected GUITargetCamera Recon(float duration, float altLimit = 0, float y = 120)
     {
         GameObject site = Target("site", new Vector3(0, 120, 100));
         Fly(0, y, 0, new LevelStep_Recoinssance { TargetGO = site, Distance = 500, Duration = duration, AltLimit = altLimit }, new LevelStep());
+        Ground(Col("field"));
         return S.Gui.GetComponentInChildren<GUITargetCamera>();
     }
 
@@ -86,14 +89,17 @@ public abstract class GameTest
             wheel.GetComponent<WheelCollider>().ground = ground;
     }
 
-    // On the deck with the hook down: the hook meets the wire, and the arrest runs its course.
+    // On the deck with the hook down: the hook meets the wire, then the last one as the arrest
+    // runs its course.
     protected void CatchWire(string wire)
     {
         Ground(S.Ponte.GetComponent<Collider>());
         S.Aircraft.HookEnabled = true;
         Run(0.5f);
         S.Hook.SendMessage("OnTriggerEnter", GameObject.Find(wire).GetComponent<Collider>());
-        Run(2.5f);
+        Run(0.5f);
+        S.Hook.SendMessage("OnTriggerEnter", GameObject.Find("cavo4").GetComponent<Collider>());
+        Run(2);
     }
 
     protected Rigidbody Body

@@ -109,6 +109,8 @@ public class HudTests : GameTest
         Run(0.5f);
         GUIStall stall = S.Gui.GetComponentInChildren<GUIStall>();
         Assert.True(stall.GetComponent<GUITexture>().enabled);
+        Master.Paused = true;
+        Master.Paused = false;
         Assert.True(Playing(S.Aircraft.goAudioAlarm));
         Body.velocity = new Vector3(0, 0, 100);
         Run(0.1f);

@@ -27,11 +27,15 @@ public class LevelTests : GameTest
     public void AirbaseLandingIsWonWhenTheAircraftStopsOnTheRunway()
     {
         Collider pista = null;
-        Play<Level_F18_AirbaseLanding>(s => { pista = Col("pista", Scene.Root("so_ARP1")); s.Level.StartY = 0; s.Level.StartSpeed = 0; });
+        Play<Level_F18_AirbaseLanding>(s => { pista = Col("pista", Scene.Root("so_ARP1")); s.Level.StartY = 0; s.Level.StartSpeed = 40; s.Level.StartPotenza = 0; });
         Ground(pista);
-        Run(0.5f);
+        while (S.Aircraft.Stato == eAereoState.SPAWNING)
+            Run(0.02f);
+        // Spawned rolling at 40: not stopped yet.
+        S.Hook.SendMessage("OnTriggerStay", pista);
         Assert.Equal(eAereoState.ATERRA, S.Aircraft.Stato);
         Assert.True(S.GUIControls.GetComponent<GUISlidePanelControls>().ControlsDisabled);
+        Run(4.5f);
         S.Hook.SendMessage("OnTriggerStay", pista);
         Assert.Equal(eAereoState.ATTERRATOBASE, S.Aircraft.Stato);
         Assert.NotNull(GameObject.Find("Weapons(Clone)"));
@@ -127,11 +131,15 @@ public class LevelTests : GameTest
         Assert.NotNull(S.Level.ActiveAircraftWeapon);
         Assert.True(GameObject.Find("GUIScore").GetComponent<GUIText>().enabled);
 
+        Input.keysDown.Add("g");
         Run(123);
         DestroyTheTarget();
         Assert.Equal("12,345", Text("GUIScore"));
         S.AircraftGo.transform.position = new Vector3(0, 20, -100);
+        S.AircraftGo.transform.eulerAngles = Vector3.zero;
+        InputManager.ActiveInputManager.Potenza = 0.12f;
         Body.velocity = new Vector3(0, 0, 60);
+        Run(0.1f);
         CatchWire("cavo1");
         Assert.Equal(eGameState.WIN, Master.GameState);
         Assert.Equal("12,345", Text("WINScore"));

@@ -84,8 +84,10 @@ public class StepTests : GameTest
         Run(0.5f);
         Ground(runway);
         Run(0.5f);
+        Input.axes["Vertical"] = 1;
+        Run(0.5f);
+        Assert.True(Body.velocity.y > 10);
         Ground(null);
-        Body.velocity = new Vector3(0, 50, 80);
         Run(1);
         Assert.Equal(eGameState.PLAYING, Master.GameState);
         Run(1);

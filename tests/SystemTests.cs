@@ -20,6 +20,7 @@ public class SystemTests : GameTest
         Assert.Equal("Deck camera", Text("GUICameraTitle"));
         Run(0.4f);
         Assert.InRange(S.AircraftGo.transform.position.z, -77f, -75f);
+        Assert.False(Playing(S.Aircraft.goAudioAlarm));
     }
 
     [Fact]

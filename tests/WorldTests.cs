@@ -7,6 +7,7 @@ public class WorldTests : GameTest
     public void SamStationFiresAfterItsDelaysWhileAmmoLastsAndMissilesHit()
     {
         Fly(100, 100, 0, new LevelStep());
+        Ground(Col("field"));
         Scene.Prefab("Weapons/sam").AddComponent<MissileSAM>();
         StationSAM sam = Make<StationSAM>("sam");
         sam.Ammo = 2;

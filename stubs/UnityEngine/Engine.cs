@@ -51,6 +51,8 @@ namespace UnityEngine
             Input.mouseButtonDown = Input.mouseButtonUp = false;
             Input.keysDown.Clear();
             Input.keysHeld.Clear();
+            Input.axes.Clear();
+            Input.acceleration = Vector3.zero;
         }
 
         internal static IEnumerable<GameObject> Scene()

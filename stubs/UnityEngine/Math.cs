@@ -119,6 +119,7 @@ namespace UnityEngine
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
+        public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Clamp(float f, float min, float max) { return Math.Max(min, Math.Min(max, f)); }
         public static float Clamp01(float f) { return Clamp(f, 0, 1); }
         public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }

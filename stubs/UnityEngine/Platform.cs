@@ -28,13 +28,14 @@ namespace UnityEngine
     public enum KeyCode { Z }
 
     // The host sets these for a frame; touches, button presses and releases and keys pressed last
-    // one frame.
+    // one frame. Axes and the device's tilt hold until the host changes them.
     public static class Input
     {
         public static Touch[] touches = new Touch[0];
-        public static Vector3 mousePosition;
+        public static Vector3 mousePosition, acceleration;
         public static bool mouseButtonDown, mouseButtonUp;
         public static List<string> keysHeld = new List<string>(), keysDown = new List<string>();
+        public static Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static int touchCount { get { return touches.Length; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseButtonDown; }
@@ -42,6 +43,7 @@ namespace UnityEngine
         public static bool GetKey(string name) { return keysHeld.Contains(name); }
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key.ToString().ToLower()); }
         public static bool GetKeyDown(string name) { return keysDown.Contains(name); }
+        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0; }
     }
 
     public static class Screen
