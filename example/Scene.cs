@@ -63,14 +63,23 @@ public class Scene
         Part("GUILabelTarget", s.Gui).AddComponent<GUIText>().gameObject.AddComponent<GUILabelTarget>();
         GUIStall stall = Part("GUIStall", s.Gui).AddComponent<GUIStall>();
         stall.gameObject.AddComponent<GUITexture>().enabled = stall.enabled = false;
+        GameObject marks = Part("GUITargetMark", s.Gui);
+        GUITargetMark mark = marks.AddComponent<GUITargetMark>();
+        mark.Waypoint = Part("Waypoint", marks);
+        mark.Target = Part("Target", marks);
+        mark.TargetAquired = Part("TargetAquired", marks);
+        foreach (GameObject go in new GameObject[] { mark.Waypoint, mark.Target, mark.TargetAquired })
+            go.AddComponent<GUITexture>();
+        mark.TargetID = Part("TargetID", marks);
+        mark.TargetID.AddComponent<GUIText>();
         GUIHealth health = Part("GUIHealth", s.Gui).AddComponent<GUIHealth>();
         health.gameObject.AddComponent<GUITexture>();
         health.Broken1 = new Texture2D(64, 64);
         health.Broken2 = new Texture2D(64, 64);
         GUITimeRec timeBar = Part("GUITimeRec", s.Gui).AddComponent<GUITimeRec>();
-        timeBar.gameObject.AddComponent<GUITexture>();
+        timeBar.gameObject.AddComponent<GUITexture>().enabled = false;
         GUITargetCamera targetCamera = Part("GUITargetCamera", s.Gui).AddComponent<GUITargetCamera>();
-        targetCamera.gameObject.AddComponent<Camera>();
+        targetCamera.gameObject.AddComponent<Camera>().enabled = false;
         targetCamera.Holder = Part("GUITargetCameraHolder", s.Gui).transform;
         targetCamera.Holder.localPosition = new Vector3(0.5f, 0.5f, 0);
         targetCamera.Holder.localScale = new Vector3(0.2f, 0.2f, 1);

@@ -26,7 +26,8 @@ public class Bullet : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other) {
 		if (launched && other.gameObject.layer == 8) {
-			Level.ActiveLevel.ActiveAircraft.Hit(Damage);
+			if (Master.GameState == eGameState.PLAYING && !Level.ActiveLevel.ActiveAircraft.Wrecked)
+				Level.ActiveLevel.ActiveAircraft.Hit(Damage);
 			Destroy(gameObject);
 		}
 	}

@@ -55,6 +55,7 @@ public class Level : MonoBehaviour
     public int BestSavedTime = 0;
 
     private int currentStepIndex = -1;
+    private int messagesAsked = 0, lastMessageShown = 0;
 
     protected virtual void Awake()
     {
@@ -99,9 +100,10 @@ public class Level : MonoBehaviour
         if (Master.GameState != eGameState.PLAYING)
             return;
         LevelTime += Time.deltaTime;
-        CurrentStep.Update();
-        if (ActiveAircraft.Stato == eAereoState.ESPLOSO || ActiveAircraft.Stato == eAereoState.COLLISIONETERRA)
+        if (ActiveAircraft.Wrecked)
             GameOver("Mission Failed. Your aircraft has been destroyed.");
+        else
+            CurrentStep.Update();
     }
 
     public void NextStep()
@@ -161,7 +163,9 @@ public class Level : MonoBehaviour
     public void Ricarica(bool atStart)
     {
         ActiveAircraft.Health = ActiveAircraft.InitialHealth;
-        Gui.GetComponentInChildren<GUIHealth>().UpdateHealth();
+        GUIHealth health = Gui.GetComponentInChildren<GUIHealth>();
+        if (health != null)
+            health.UpdateHealth();
         GameObject weapons = GameObject.Find("Weapons(Clone)");
         if (weapons != null)
             Destroy(weapons);
@@ -173,13 +177,17 @@ public class Level : MonoBehaviour
 
     public void ShowMessage(string message, float delay)
     {
-        StartCoroutine(ShowMessageAfter(message, delay));
+        StartCoroutine(ShowMessageAfter(message, delay, ++messagesAsked));
     }
 
-    private IEnumerator ShowMessageAfter(string message, float delay)
+    // A delayed message is dropped when a later one has been shown meanwhile.
+    private IEnumerator ShowMessageAfter(string message, float delay, int number)
     {
         if (delay > 0)
             yield return new WaitForSeconds(delay);
+        if (lastMessageShown > number)
+            yield break;
+        lastMessageShown = number;
         GameObject.Find("GUIMessage").GetComponent<GUIText>().text = message;
     }
 

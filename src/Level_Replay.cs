@@ -49,6 +49,15 @@ public class Level_Replay : Level
     {
         Master.Replay = true;
         ActiveAircraft.Stato = eAereoState.SPAWNING;
+        foreach (GameObject go in ReplayObjectList)
+        {
+            Rigidbody body = go.GetComponent<Rigidbody>();
+            if (body != null)
+            {
+                body.velocity = Vector3.zero;
+                body.isKinematic = true;
+            }
+        }
         SetFrame(replayFrames[0], true);
         replayFrame = 1;
         ReplayCamera replayCamera = FindObjectOfType<ReplayCamera>();

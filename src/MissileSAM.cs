@@ -23,7 +23,8 @@ public class MissileSAM : MonoBehaviour {
 		transform.Translate(0, 0, Mathf.Min(speed * Time.deltaTime, Vector3.Distance(transform.position, target.transform.position)));
 		if (Vector3.Distance(transform.position, target.transform.position) < HitDistance) {
 			Level.ActiveLevel.ActiveAircraft.goAudioMissileAlarm.GetComponent<AudioSource>().Stop();
-			Level.ActiveLevel.ActiveAircraft.Hit(Damage);
+			if (Master.GameState == eGameState.PLAYING && !Level.ActiveLevel.ActiveAircraft.Wrecked)
+				Level.ActiveLevel.ActiveAircraft.Hit(Damage);
 			Destroy(gameObject);
 		}
 	}

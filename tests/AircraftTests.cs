@@ -276,6 +276,12 @@ public class AircraftTests : GameTest
         Ground(Col("grass"));
         Run(0.1f);
         Assert.Equal(eAereoState.ATERRA, S.Aircraft.Stato);
+
+        S.Level.GameOver("");
+        Ground(road);
+        Run(0.1f);
+        S.Hook.SendMessage("OnTriggerStay", road);
+        Assert.Equal(eAereoState.ATTERRATOBASE, S.Aircraft.Stato);
     }
 
     [Fact]

@@ -146,6 +146,7 @@ public class ControlTests : GameTest
         AnControl control = Make<AnControl>("control");
         GUITexture icon = Scene.Part("icon", control.gameObject).AddComponent<GUITexture>();
         control.slidePanel = panel;
+        control.transform.parent = panel.transform;
         control.StartEnabled = false;
         control.transform.localPosition = new Vector3(0.3f, 0.4f, 0);
         control.transform.localScale = new Vector3(0.2f, 0.2f, 1);
@@ -155,6 +156,7 @@ public class ControlTests : GameTest
         Assert.Equal(0.2f, icon.color.a);
         control.ControlEnabled = true;
         Assert.Equal(1f, icon.color.a);
+        control.GotFocus();
         control.GotFocus();
         Assert.True(control.Focused);
         Assert.Equal(new Vector3(-0.2f, -0.3f, 0), panel.transform.localPosition);

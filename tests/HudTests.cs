@@ -55,15 +55,7 @@ public class HudTests : GameTest
         Fly(-2000, 120, 0,
             new LevelStep_FlyTo { TargetGO = Target("wp", Vector3.zero), Distance = 100 },
             new LevelStep_DestroyTarget { TargetGO = tank, TargetName = "TGT" });
-        GameObject marks = Scene.Part("GUITargetMark", S.Gui);
-        GUITargetMark mark = marks.AddComponent<GUITargetMark>();
-        mark.Waypoint = Scene.Part("Waypoint", marks);
-        mark.Target = Scene.Part("Target", marks);
-        mark.TargetAquired = Scene.Part("TargetAquired", marks);
-        foreach (GameObject go in new GameObject[] { mark.Waypoint, mark.Target, mark.TargetAquired })
-            go.AddComponent<GUITexture>();
-        mark.TargetID = Scene.Part("TargetID", marks);
-        mark.TargetID.AddComponent<GUIText>();
+        GUITargetMark mark = S.Gui.GetComponentInChildren<GUITargetMark>();
         Run(0.1f);
         Assert.True(mark.Waypoint.GetComponent<GUITexture>().enabled);
         Assert.False(mark.Target.GetComponent<GUITexture>().enabled);

@@ -17,11 +17,12 @@ public class StepTests : GameTest
     [Fact]
     public void FlyToFailsAfterThreeSecondsAboveTheRadarLimit()
     {
-        Fly(-5000, 2000, 0, new LevelStep_FlyTo { TargetGO = Target("wp", Vector3.zero), Distance = 500, AltLimit = 1000 });
+        Fly(-5000, 2000, 0, new LevelStep_FlyTo { TargetGO = Target("wp", Vector3.zero), Distance = 500, AltLimit = 1000, Message = "Go", MessageDelay = 5 });
         Run(3);
         Assert.Equal(eGameState.PLAYING, Master.GameState);
         Run(1);
         Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+        Run(2);
         Assert.Equal("Mission Failed. You've been identified by radar.", Text("GUIMessage"));
         Assert.NotNull(GameObject.Find("gameover(Clone)"));
     }

@@ -11,8 +11,9 @@ public class SystemTests : GameTest
         CatchWire("cavo1");
         Assert.Equal(eGameState.WIN, Master.GameState);
 
+        Body.velocity = new Vector3(0, 0, 80);
         ((Level_Replay)S.Level).StartReplay();
-        Assert.True(Master.Replay);
+        Assert.True(Master.Replay && Body.isKinematic);
         Assert.Equal(new Vector3(0, 20, -100), S.AircraftGo.transform.position);
         Assert.False(S.Carrier.GetComponent<TrajectoryControllerSimple>().enabled);
         Assert.False(GameObject.Find("CameraGroup").GetComponent<CameraSmooth>().enabled);

@@ -44,7 +44,12 @@ public class WorldTests : GameTest
         Run(1.5f);
         Assert.Null(GameObject.Find("sam(Clone)"));
         Run(1);
-        Assert.NotNull(GameObject.Find("sam(Clone)"));
+        GameObject missile = GameObject.Find("sam(Clone)");
+        Assert.NotNull(missile);
+        S.Level.GameOver("");
+        Run(2);
+        Assert.True(missile == null);
+        Assert.Equal(500, S.Aircraft.Health);
     }
 
     [Fact]
@@ -70,6 +75,11 @@ public class WorldTests : GameTest
 
         GameObject.Find("bullet(Clone)").SendMessage("OnTriggerEnter", S.Fuse);
         Assert.Equal(490, S.Aircraft.Health);
+        S.Level.Win();
+        bullet = GameObject.Find("bullet(Clone)");
+        bullet.SendMessage("OnTriggerEnter", S.Fuse);
+        Assert.Equal(490, S.Aircraft.Health);
+        Assert.True(bullet == null);
     }
 
     [Fact]
@@ -92,19 +102,42 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void TargetHitByTheAircraftIsDestroyedScoredAndEndsItsStep()
+    public void TargetRammedByTheAircraftIsDestroyedAndScoredButTheWreckLoses()
     {
         GameObject tank = Target("TGT", new Vector3(0, 0, 1000));
         DestroyableTarget target = tank.AddComponent<DestroyableTarget>();
         target.Score = 1500;
-        Fly(0, 120, 80, new LevelStep_DestroyTarget { TargetGO = tank }, new LevelStep());
+        Fly(0, 120, 80, new LevelStep_DestroyTarget { TargetGO = tank });
         S.AircraftGo.SendMessage("OnTriggerEnter", tank.AddComponent<BoxCollider>());
         Assert.True(target.Destroyed);
         Assert.Null(GameObject.Find("TGT"));
         Assert.Equal("1,500", Text("GUIScore"));
-        Run(0.02f);
-        Assert.True(S.Level.Steps[0].Accomplished);
         Assert.Equal(1500f, S.Level.LevelScore);
+        Run(0.02f);
+        Assert.Equal(eGameState.GAMEOVER, Master.GameState);
+    }
+
+    [Fact]
+    public void WeaponDestroysTheLockedTargetAndATargetGoneBeforeItsStepEndsItAtOnce()
+    {
+        GameObject tank = Target("TGT", new Vector3(0, 0, 1000)), hut = Target("HUT", new Vector3(0, 0, 2000));
+        tank.AddComponent<DestroyableTarget>();
+        hut.AddComponent<DestroyableTarget>();
+        Fly(0, 100, 80, new LevelStep_DestroyTarget { TargetGO = tank }, new LevelStep_DestroyTarget { TargetGO = hut }, new LevelStep());
+        hut.GetComponent<DestroyableTarget>().DestroyTarget();
+        S.Level.Ricarica(true);
+        S.Level.ActiveAircraftWeapon.Range = 500;
+        Input.keysDown.Add("space");
+        Run(0.1f);
+        Assert.NotNull(GameObject.Find("TGT"));
+        S.Level.ActiveAircraftWeapon.Range = 3000;
+        Run(0.1f);
+        Assert.True(S.Level.TargetAcquired);
+        Input.keysDown.Add("joystick button 3");
+        Run(0.1f);
+        Assert.Null(GameObject.Find("TGT"));
+        Assert.Equal("2,000", Text("GUIScore"));
+        Assert.Same(S.Level.Steps[2], S.Level.CurrentStep);
     }
 
     [Fact]
