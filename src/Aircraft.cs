@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// The player's aircraft: takes the pilot's input each physics step, measures its own speed and
-/// altitude, and tells from its wheels where it stands.
+/// The player's aircraft: takes the pilot's input each physics step and flies by it, measures its
+/// own speed and altitude, and tells from its wheels where it stands.
 /// </summary>
 public class Aircraft : AircraftBase
 {
