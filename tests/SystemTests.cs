@@ -11,6 +11,7 @@ public class SystemTests : GameTest
         CatchWire("cavo1");
         Assert.Equal(eGameState.WIN, Master.GameState);
 
+        // Still moving when the replay starts, as a sliding wreck is.
         Body.velocity = new Vector3(0, 0, 80);
         ((Level_Replay)S.Level).StartReplay();
         Assert.True(Master.Replay && Body.isKinematic);
