@@ -118,7 +118,7 @@ public class Aircraft : AircraftBase
         float stallSpeed = StallSpeed - Flaps * CoefficientePortanzaFlap;
         float speed = (body.velocity - Vector3.down * sink).magnitude;
         float step = 10 * Accelerazione * dt;
-        speed += Mathf.Clamp((Potenza - AirBrake * Resistenza) * InitialMaxSpeed - speed, -step, step);
+        speed += Mathf.Clamp(Mathf.Max((Potenza - AirBrake * Resistenza) * InitialMaxSpeed, 0) - speed, -step, step);
 
         if (Stato == eAereoState.NORMALE)
         {

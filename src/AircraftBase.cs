@@ -569,7 +569,7 @@ public class AircraftBase  : ReplayObject
     // The gear icon fades in while the gear moves.
     private void SetMovingGear(bool moving)
     {
-        GUITextureGear gearIcon = Level.ActiveLevel.Gui.GetComponentInChildren<GUITextureGear>();
+        GUITextureGear gearIcon = FindObjectOfType<GUITextureGear>();
         if (gearIcon != null)
             gearIcon.MovingGear = moving;
     }

@@ -40,6 +40,8 @@ public class InputManager : MonoBehaviour
         if (Input.GetKey("joystick button 0") || Input.GetKey("q"))
             Potenza = Mathf.Max(Potenza - 0.5f * Time.deltaTime, 0);
 
+        if (Level.ActiveLevel == null)
+            return;
         Aircraft aircraft = Level.ActiveLevel.ActiveAircraft;
         if (Input.GetKeyDown("g"))
         {

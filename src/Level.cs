@@ -85,11 +85,16 @@ public class Level : MonoBehaviour
         ActiveAircraftGo.transform.eulerAngles = new Vector3(0, StartRotationY, 0);
         ActiveAircraftGo.GetComponent<Rigidbody>().velocity = ActiveAircraftGo.transform.forward * StartSpeed;
         InputManager.ActiveInputManager.Potenza = StartPotenza;
-        ActiveAircraft.LandingGearState = StartCarrello;
         if (StartCarrello == eGearState.DOWN || StartCarrello == eGearState.TODOWN)
+        {
+            ActiveAircraft.LandingGearState = eGearState.DOWN;
             ActiveAircraft.ShowLandingGears();
+        }
         else
+        {
+            ActiveAircraft.LandingGearState = eGearState.UP;
             ActiveAircraft.HideLandingGears();
+        }
         ActiveAircraft.Stato = eAereoState.SPAWNING;
         SetGUIEnabled(true);
         NextStep();

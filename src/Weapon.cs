@@ -11,10 +11,10 @@ public class Weapon : MonoBehaviour
 
     void Update()
     {
-        if (Master.GameState != eGameState.PLAYING || !Level.ActiveLevel.CombactMode)
+        if (Master.GameState != eGameState.PLAYING || Master.Paused || !Level.ActiveLevel.CombactMode)
             return;
         // A plain hit: there is no projectile art.
         if ((Input.GetKeyDown("joystick button 3") || Input.GetKeyDown("space")) && Level.ActiveLevel.TargetAcquired)
-            Level.ActiveLevel.RadarCurrentTarget.GetComponent<DestroyableTarget>().DestroyTarget();
+            Level.ActiveLevel.CurrentStep.TargetGO.GetComponentInChildren<DestroyableTarget>().DestroyTarget();
     }
 }

@@ -76,6 +76,14 @@ public class AircraftTests : GameTest
         Assert.Equal(0f, S.AircraftGo.transform.eulerAngles.x, 3);
         Assert.Equal(0f, S.AircraftGo.transform.eulerAngles.z, 3);
         Assert.InRange(S.AircraftGo.transform.eulerAngles.y - heading, 28f, 31f);
+
+        // Idle ("q" is still held) with the airbrake out stops the aircraft and holds it.
+        Input.axes["Horizontal"] = Input.axes["Vertical"] = 0;
+        InputManager.ActiveInputManager.Airbrake = 1;
+        Run(5);
+        Vector3 stop = S.AircraftGo.transform.position;
+        Run(5);
+        Assert.Equal(0f, Vector3.Distance(stop, S.AircraftGo.transform.position), 3);
     }
 
     [Theory]
@@ -102,8 +110,8 @@ public class AircraftTests : GameTest
     [Fact]
     public void PilotKeysMoveTheGearInFiveSecondsAndTheHook()
     {
-        Play<Level_F18_CarrierLanding>(s => s.Level.StartCarrello = eGearState.UP);
-        GUITextureGear icon = Scene.Part("gearIcon", S.Gui).AddComponent<GUITextureGear>();
+        Play<Level_F18_CarrierLanding>(s => s.Level.StartCarrello = eGearState.TOUP);
+        GUITextureGear icon = Scene.Part("gearIcon", S.GUIControls).AddComponent<GUITextureGear>();
         icon.gameObject.AddComponent<GUITexture>().texture = new Texture2D(64, 64);
         WheelCollider front = S.Aircraft.goWheelFront.GetComponent<WheelCollider>();
         Assert.Equal(0f, front.radius);
@@ -138,6 +146,7 @@ public class AircraftTests : GameTest
     public void GearStartingToGoDownIsShown()
     {
         Play<Level_F18_CarrierLanding>(s => s.Level.StartCarrello = eGearState.TODOWN);
+        Assert.Equal(eGearState.DOWN, S.Aircraft.LandingGearState);
         Assert.Equal(0.3f, S.Aircraft.goWheelFront.GetComponent<WheelCollider>().radius);
     }
 

@@ -102,7 +102,10 @@ public class SystemTests : GameTest
     [Fact]
     public void RemoteControllerStartsPlaying()
     {
-        Make<RemoteController>("remote").gameObject.active = true;
+        GameObject remote = Make<RemoteController>("remote").gameObject;
+        remote.AddComponent<InputManager>();
+        remote.AddComponent<StateManager>();
+        remote.active = true;
         Run(0.02f);
         Assert.Equal(eGameState.PLAYING, Master.GameState);
     }

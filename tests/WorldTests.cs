@@ -121,7 +121,7 @@ public class WorldTests : GameTest
     public void WeaponDestroysTheLockedTargetAndATargetGoneBeforeItsStepEndsItAtOnce()
     {
         GameObject tank = Target("TGT", new Vector3(0, 0, 1000)), hut = Target("HUT", new Vector3(0, 0, 2000));
-        tank.AddComponent<DestroyableTarget>();
+        Scene.Part("hull", tank).AddComponent<DestroyableTarget>();
         hut.AddComponent<DestroyableTarget>();
         Fly(0, 100, 80, new LevelStep_DestroyTarget { TargetGO = tank }, new LevelStep_DestroyTarget { TargetGO = hut }, new LevelStep());
         hut.GetComponent<DestroyableTarget>().DestroyTarget();
@@ -129,13 +129,18 @@ public class WorldTests : GameTest
         S.Level.ActiveAircraftWeapon.Range = 500;
         Input.keysDown.Add("space");
         Run(0.1f);
-        Assert.NotNull(GameObject.Find("TGT"));
+        Assert.NotNull(GameObject.Find("hull"));
         S.Level.ActiveAircraftWeapon.Range = 3000;
         Run(0.1f);
         Assert.True(S.Level.TargetAcquired);
+        Master.Paused = true;
+        Input.keysDown.Add("space");
+        Run(0.02f);
+        Assert.NotNull(GameObject.Find("hull"));
+        Master.Paused = false;
         Input.keysDown.Add("joystick button 3");
         Run(0.1f);
-        Assert.Null(GameObject.Find("TGT"));
+        Assert.Null(GameObject.Find("hull"));
         Assert.Equal("2,000", Text("GUIScore"));
         Assert.Same(S.Level.Steps[2], S.Level.CurrentStep);
     }
