@@ -35,7 +35,7 @@ public class CameraTouch : MonoBehaviour
                     case TouchPhase.Began:
                         if (!rectBoundingBox.Contains(touch.position))
                         {
-                            return;
+                            break;
                         }
                         // Only the first finger that lands in the box steers; later fingers are
                         // ignored until it lifts.
@@ -58,6 +58,7 @@ public class CameraTouch : MonoBehaviour
                         }
                     break;
                     case TouchPhase.Ended:
+                    case TouchPhase.Canceled:
                         if (dragging && touch.fingerId == fingerId)
                         {
                             GetComponent<CameraSmooth>().AngleX = 0;

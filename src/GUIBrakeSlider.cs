@@ -112,6 +112,7 @@ public class GUIBrakeSlider : MonoBehaviour {
 		           		 	}
 							break;
 						case TouchPhase.Ended:
+						case TouchPhase.Canceled:
 		                  	if (dragging && fingerId == touch.fingerId) {
 								// The brake holds only while dragged. Release returns it to 0 and
 								// Update eases the handle back.

@@ -99,7 +99,9 @@ public class GUIFlapsSlider : MonoBehaviour {
 
     public virtual void Start()
     {
-        Flaps = InputManager.ActiveInputManager.Flaps;
+        // The input manager holds the angle; the slider starts on the step that gives it.
+        FlapsAngle = InputManager.ActiveInputManager.Flaps;
+        for (Flaps = 0.0f; Flaps < 1.0f && GetFlapsAngle(Flaps) < FlapsAngle; Flaps += 0.25f) { }
         // Flaps 0 puts the slider at the top (offsetY + rangeY) and 1 at offsetY. With offsetY
         // 0.2, rangeY 0.5 and Flaps 0.25, y is 0.575.
         transform.position = new Vector3(transform.position.x,
@@ -210,6 +212,7 @@ public class GUIFlapsSlider : MonoBehaviour {
                             }
                             break;
                         case TouchPhase.Ended:
+                        case TouchPhase.Canceled:
                             if (dragging && fingerId == touch.fingerId)
                             {
                                 fingerId = -1;
@@ -278,8 +281,8 @@ public class GUIFlapsSlider : MonoBehaviour {
                 forceTargetA = true;
             }
 
-            // With no gamepad button held, the target returns to faded every frame.
-            if (!forceTargetA)
+            // With no gamepad button held and no drag, the target returns to faded every frame.
+            if (!forceTargetA && !dragging)
             {
                 if (targetA != 0.1f)
                 {

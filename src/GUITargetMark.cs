@@ -66,8 +66,8 @@ public class GUITargetMark : MonoBehaviour {
         if (Level.ActiveLevel.RadarCurrentTarget != null && Level.ActiveLevel.CombactMode) {
             currentGameobject = Level.ActiveLevel.RadarCurrentTarget.gameObject;
             Vector3 v = MainCamera.WorldToViewportPoint(currentGameobject.transform.position);
-            // Unlike the waypoint, there is no z check here.
-            if (viewRect.Contains(v)) {
+            // As for the waypoint, z > 0 drops a target behind the camera.
+            if (v.z > 0 && viewRect.Contains(v)) {
                 // A visible target replaces the waypoint mark.
                 Waypoint.GetComponent<GUITexture>().enabled = false;
                 Target.transform.position = v;

@@ -17,9 +17,9 @@ public class ControlTests : GameTest
         Run(0.02f);
     }
 
-    static void Finger(float x, float y, TouchPhase phase)
+    static void Finger(float x, float y, TouchPhase phase, int id = 0)
     {
-        Input.touches = new Touch[] { new Touch { position = new Vector2(x, y), phase = phase } };
+        Input.touches = new Touch[] { new Touch { position = new Vector2(x, y), phase = phase, fingerId = id } };
         Run(0.02f);
     }
 
@@ -53,6 +53,7 @@ public class ControlTests : GameTest
     public void FlapsSliderSnapsToQuarterStepsAndEasesTheAngle()
     {
         InputManager input = Make<InputManager>("input");
+        input.Flaps = 25f;
         input.gameObject.active = true;
         GUITexture guide = Make<GUITexture>("guide");
         guide.gameObject.active = true;
@@ -63,10 +64,12 @@ public class ControlTests : GameTest
         flaps.RangeY = 0.5f;
         flaps.Scale = 0.5f;
         flaps.gameObject.active = true;
-        Run(0.02f);
+        Run(3);
         float x = flaps.transform.position.x * Screen.width;
+        Assert.Equal(0.75f, flaps.Flaps);
+        Assert.Equal(25f, input.Flaps);
 
-        Mouse(x, 0.7f * Screen.height, true, false);
+        Mouse(x, 0.325f * Screen.height, true, false);
         Mouse(x, 0.6f * Screen.height, false, true);
         Assert.Equal(0.25f, flaps.Flaps);
         Run(3);
@@ -78,6 +81,14 @@ public class ControlTests : GameTest
         Assert.Equal(0.75f, flaps.Flaps);
         Run(3);
         Assert.Equal(25f, input.Flaps);
+
+        // A cancelled touch lets go, so another finger can take the slider.
+        Master.InputKeyboard = false;
+        Finger(x, 0.325f * Screen.height, TouchPhase.Began);
+        Finger(x, 0.325f * Screen.height, TouchPhase.Canceled);
+        Finger(x, 0.325f * Screen.height, TouchPhase.Began, 1);
+        Finger(x, 0.6f * Screen.height, TouchPhase.Moved, 1);
+        Assert.Equal(0.25f, flaps.Flaps);
     }
 
     [Fact]
@@ -135,6 +146,12 @@ public class ControlTests : GameTest
 
         Mouse(100, 100, true, false);
         Mouse(1440, 540, false, false);
+        Assert.Equal(0f, camera.AngleX);
+
+        Master.InputKeyboard = false;
+        Finger(960, 540, TouchPhase.Began);
+        Finger(1440, 540, TouchPhase.Moved);
+        Finger(1440, 540, TouchPhase.Canceled);
         Assert.Equal(0f, camera.AngleX);
     }
 

@@ -73,6 +73,12 @@ public class HudTests : GameTest
         tank.GetComponent<TargetTag>().IsAirTarget = true;
         Run(0.1f);
         Assert.False(S.Level.TargetAcquired);
+
+        tank.GetComponent<TargetTag>().IsAirTarget = false;
+        S.AircraftGo.transform.position = new Vector3(0, 50, 2500);
+        Run(0.1f);
+        Assert.False(mark.Target.GetComponent<GUITexture>().enabled);
+        Assert.False(S.Level.TargetAcquired);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static float timeScale = 1;
     }
 
-    public enum TouchPhase { Began, Moved, Ended }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
 
     public struct Touch
     {
