@@ -276,8 +276,8 @@ public class AircraftBase  : ReplayObject
         }
         else
         {
-            //don't play engine audio if the aircraft exploded
-            if (Stato != eAereoState.ESPLOSO)
+            //don't play engine audio if the aircraft exploded or crashed
+            if (Stato != eAereoState.ESPLOSO && Stato != eAereoState.COLLISIONETERRA)
                 goAudioTurbina.GetComponent<AudioSource>().Play();
             if (Stallo)
                 goAudioAlarm.GetComponent<AudioSource>().Play();

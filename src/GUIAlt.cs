@@ -15,6 +15,11 @@ public class GUIAlt : MonoBehaviour {
 		}
 	}
 	
+	// Disabling the component alone would leave the loop running beside the next OnEnable's.
+	void OnDisable() {
+		StopAllCoroutines();
+	}
+	
 	IEnumerator updateValueTextMesh() {
 		while(true) {
 			// Altitude in metres shown as feet: 1000 / 0.3048 = 3281.

@@ -7,6 +7,10 @@ public class GUIDistance : MonoBehaviour {
         // Refreshes once per second.
         StartCoroutine(updateValue());
     }
+
+    void OnDisable() {
+        StopAllCoroutines();
+    }
    
     IEnumerator updateValue() {
 		while(true) {

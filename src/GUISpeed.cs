@@ -15,6 +15,10 @@ public class GUISpeed : MonoBehaviour {
         }
     }
 
+    private void OnDisable() {
+        StopAllCoroutines();
+    }
+
     private IEnumerator updateValueTextMesh() {
         while (true) {
             // Speed is divided by 0.514444 (metres per second in one knot) so it shows as knots,

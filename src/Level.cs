@@ -52,7 +52,7 @@ public class Level : MonoBehaviour
     [HideInInspector]
     public int BestScore = 0;
     [HideInInspector]
-    public int BestSavedTime = 0;
+    public float BestSavedTime = 0;
 
     private int currentStepIndex = -1;
     private int messagesAsked = 0, lastMessageShown = 0;

@@ -238,6 +238,8 @@ namespace UnityEngine
             if (r.Step()) routines.Add(r);
         }
 
+        public void StopAllCoroutines() { routines.Clear(); }
+
         public static void print(object message) { Debug.Log(message); }
     }
 
