@@ -19,7 +19,7 @@ public class GUIBrakeSlider : MonoBehaviour {
 	private Rect buttonRect;
 	private bool dragging = false;
 	private int fingerId = -1;
-    private float currentA1 = 0.1f;
+    private float currentA = 0.1f;
 	private float scale = 1;
 
     public void SetPosition() {
@@ -57,7 +57,7 @@ public class GUIBrakeSlider : MonoBehaviour {
 		buttonRect = new Rect(Screen.width * transform.position.x - rectWidth / 2, Screen.height * transform.position.y - rectHeight / 2, rectWidth, rectHeight);
 		
 		Color newColor = GetComponent<GUITexture>().color;
-		newColor.a = currentA1;
+		newColor.a = currentA;
 		GetComponent<GUITexture>().color = newColor;
 	}
 	
@@ -80,23 +80,23 @@ public class GUIBrakeSlider : MonoBehaviour {
 			transform.position = new Vector3(transform.position.x, offsetY + Easing.EaseOut(1f - InputManager.ActiveInputManager.Airbrake, EasingType.Quadratic) * rangeY, transform.position.z);
 		}
         
-        if (currentA1 != Guide.GetComponent<GUITextureGear>().CurrentAlpha) {
-            currentA1 = Guide.GetComponent<GUITextureGear>().CurrentAlpha;
+        if (currentA != Guide.GetComponent<GUITextureGear>().CurrentAlpha) {
+            currentA = Guide.GetComponent<GUITextureGear>().CurrentAlpha;
 			Color newColor = GetComponent<GUITexture>().color;
-			newColor.a = currentA1;
+			newColor.a = currentA;
 			GetComponent<GUITexture>().color = newColor;
         }
 		if (!ControlsDisabled) {
 			if (!Master.InputKeyboard) {
 		        // iOS
 				if (Input.touchCount > 0) {
-		            Rect rect1 = new Rect(Screen.width * transform.position.x - buttonRect.width / 2f, Screen.height * transform.position.y - buttonRect.height / 2f, buttonRect.width, buttonRect.height);
+		            Rect rect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2f, Screen.height * transform.position.y - buttonRect.height / 2f, buttonRect.width, buttonRect.height);
 		            foreach (Touch touch in Input.touches) {
 						switch (touch.phase) {
 						case TouchPhase.Began:
 				            // Only a touch that starts on the handle grabs it. fingerId then makes
 				            // other fingers be ignored.
-				            if (!dragging && rect1.Contains(touch.position)) {
+				            if (!dragging && rect.Contains(touch.position)) {
 								Guide.GetComponent<GUITextureGear>().MovingBrake = true;
 								fingerId = touch.fingerId;
 								dragging = true;
@@ -128,8 +128,8 @@ public class GUIBrakeSlider : MonoBehaviour {
 			} else {
 			    if (!dragging) {
 			        if (Input.GetMouseButtonDown(0)) {
-			            Rect rect1 = new Rect(Screen.width * transform.position.x - buttonRect.width / 2f, Screen.height * transform.position.y - buttonRect.height / 2f, buttonRect.width, buttonRect.height);
-			            if (!dragging && rect1.Contains(Input.mousePosition)) {
+			            Rect rect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2f, Screen.height * transform.position.y - buttonRect.height / 2f, buttonRect.width, buttonRect.height);
+			            if (!dragging && rect.Contains(Input.mousePosition)) {
 			                // fingerId 0 marks a mouse drag, 1 a key hold, and -1 none.
 			                fingerId = 0;
 							Guide.GetComponent<GUITextureGear>().MovingBrake = true;

@@ -77,9 +77,9 @@ public class GUIButtonBase : MonoBehaviour {
 		if (!Master.InputKeyboard) {
 		    if (!clicked) {
 		        if (Input.touchCount > 0) {
-		            Rect rect1 = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
+		            Rect rect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
 		            foreach (Touch touch in Input.touches) {
-		                if (rect1.Contains(touch.position) && touch.phase == TouchPhase.Began) {
+		                if (rect.Contains(touch.position) && touch.phase == TouchPhase.Began) {
 		                    transform.GetComponent<GUITexture>().texture = textureOn;
 		                    clicked = true;
 		                }
@@ -89,9 +89,9 @@ public class GUIButtonBase : MonoBehaviour {
 		        if (Input.touchCount > 0) {
 		            // Reset each frame, then lit again while a touch stays over the button.
 		            transform.GetComponent<GUITexture>().texture = textureNormal;
-		            Rect rect1 = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
+		            Rect rect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
 		            foreach (Touch touch in Input.touches) {
-		                if (rect1.Contains(touch.position)) {
+		                if (rect.Contains(touch.position)) {
 		                    // Lifting a finger inside the button clicks it.
 		                    if (touch.phase == TouchPhase.Ended) {
 		                        clicked = false;
@@ -110,23 +110,23 @@ public class GUIButtonBase : MonoBehaviour {
 		} else {
 			if (!clicked) {
 		        if (Input.GetMouseButtonDown(0)) {
-		            Rect rect1 = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
-		            if (rect1.Contains(Input.mousePosition)) {
+		            Rect rect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
+		            if (rect.Contains(Input.mousePosition)) {
 		                transform.GetComponent<GUITexture>().texture = textureOn;
 		                clicked = true;
 		            }
 		        }
 		    } else {
 		        transform.GetComponent<GUITexture>().texture = textureNormal;
-		        Rect rect1 = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
-		        if (rect1.Contains(Input.mousePosition)) {
+		        Rect rect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2, Screen.height * transform.position.y - buttonRect.height / 2, buttonRect.width, buttonRect.height);
+		        if (rect.Contains(Input.mousePosition)) {
 		            transform.GetComponent<GUITexture>().texture = textureOn;
 		        }
 		        // Releasing anywhere ends the press, but Click fires only over the button.
 		        if (Input.GetMouseButtonUp(0)) {
 		            transform.GetComponent<GUITexture>().texture = textureNormal;
 		            clicked = false;
-		            if (rect1.Contains(Input.mousePosition)) {
+		            if (rect.Contains(Input.mousePosition)) {
 		                Click();
 		            }
 		        }

@@ -180,7 +180,7 @@ public class GUIFlapsSlider : MonoBehaviour {
         {
             if (Input.touchCount > 0)
             {
-                Rect getTouchRect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2.0f,
+                Rect touchRect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2.0f,
                                              Screen.height * transform.position.y - buttonRect.height / 2.0f,
                                              buttonRect.width, buttonRect.height);
 
@@ -191,7 +191,7 @@ public class GUIFlapsSlider : MonoBehaviour {
                         case TouchPhase.Began:
                             // Only the first finger inside the slider drives it; others are
                             // ignored until it lifts.
-                            if (!dragging && getTouchRect.Contains(touch.position))
+                            if (!dragging && touchRect.Contains(touch.position))
                             {
                                 targetA = 1.0f;
                                 fingerId = touch.fingerId;
@@ -230,11 +230,11 @@ public class GUIFlapsSlider : MonoBehaviour {
             {
                 if (Input.GetMouseButtonDown(0))
                 {
-                    Rect getTouchRect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2.0f,
+                    Rect touchRect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2.0f,
                                                  Screen.height * transform.position.y - buttonRect.height / 2.0f,
                                                  buttonRect.width, buttonRect.height);
 
-                    if (!dragging && getTouchRect.Contains(Input.mousePosition))
+                    if (!dragging && touchRect.Contains(Input.mousePosition))
                     {
                         // fingerId 0 marks a mouse drag.
                         fingerId = 0;

@@ -8,14 +8,14 @@ public class GUIHealth : MonoBehaviour {
 	public void UpdateHealth()
 	{
 		// The float cast avoids integer division: 30 of 100 gives 0.3 and the first crack texture.
-		float MaxHealth = Level.ActiveLevel.ActiveAircraft.Health / (float)Level.ActiveLevel.ActiveAircraft.InitialHealth;
+		float healthLeft = Level.ActiveLevel.ActiveAircraft.Health / (float)Level.ActiveLevel.ActiveAircraft.InitialHealth;
 
 		// Hidden from 60% up; anything under 20%, even negative, shows Broken2.
-		if (MaxHealth >= 0.6f)
+		if (healthLeft >= 0.6f)
 		{
 			GetComponent<GUITexture>().enabled = false;
 		}
-		else if (MaxHealth >= 0.2f && MaxHealth < 0.6f)
+		else if (healthLeft >= 0.2f && healthLeft < 0.6f)
 		{
 			GetComponent<GUITexture>().texture = Broken1;
 			GetComponent<GUITexture>().enabled = true;

@@ -15,7 +15,7 @@ public class GUITextureGear : MonoBehaviour {
 
     public float CurrentAlpha = 0.1f;
 
-    private float targetA1 = 0.1f;
+    private float targetA = 0.1f;
     private bool movingGear = false;
     /// <summary>
     /// The icon fades up to full while either gear or brake is moving, and falls back to 0.1 only
@@ -28,9 +28,9 @@ public class GUITextureGear : MonoBehaviour {
         set {
             movingGear = value;
             if (movingGear)
-                targetA1 = 1f;
+                targetA = 1f;
             else if (!movingBrake)
-                targetA1 = 0.1f;
+                targetA = 0.1f;
         }
     }
 
@@ -42,9 +42,9 @@ public class GUITextureGear : MonoBehaviour {
         set {
             movingBrake = value;
             if (movingBrake)
-                targetA1 = 1f;
+                targetA = 1f;
             else if (!movingGear)
-                targetA1 = 0.1f;
+                targetA = 0.1f;
         }
     }
     public Texture GearUp;
@@ -87,14 +87,14 @@ public class GUITextureGear : MonoBehaviour {
             GetComponent<GUITexture>().color = c;
         }
         else {
-            if (CurrentAlpha != targetA1) {
+            if (CurrentAlpha != targetA) {
                 // Fading in uses TimeIn and fading out uses TimeOut. Lerp by deltaTime over that
                 // time eases toward the target rather than moving linearly.
-                float _timeToFade = (targetA1 > CurrentAlpha) ? TimeIn : TimeOut;
-                CurrentAlpha = Mathf.Lerp(CurrentAlpha, targetA1, Time.deltaTime / _timeToFade);
+                float _timeToFade = (targetA > CurrentAlpha) ? TimeIn : TimeOut;
+                CurrentAlpha = Mathf.Lerp(CurrentAlpha, targetA, Time.deltaTime / _timeToFade);
                 // Snaps once within 0.01, so the inequality check above stops further work.
-                if (Mathf.Abs(CurrentAlpha - targetA1) < 0.01f) {
-                    CurrentAlpha = targetA1;
+                if (Mathf.Abs(CurrentAlpha - targetA) < 0.01f) {
+                    CurrentAlpha = targetA;
                 }
 
                 Color c = GetComponent<GUITexture>().color;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SonicBoom : MonoBehaviour {
 	private AudioSource sonicBoom;
-	private bool Match1 = true;
+	private bool supersonic = true;
 	
 	// Use this for initialization
 	private void Start () {
@@ -13,11 +13,11 @@ public class SonicBoom : MonoBehaviour {
 	private void FixedUpdate () {
 	// The gap between 320 and 330 stops repeated booms when speed hovers near the threshold.
 	if (Level.ActiveLevel.ActiveAircraft.Velocita>330.0f) {
-			// Match1 starts true so no boom plays unless speed first drops below 320.
-			if(Match1==false){
-				Match1=true;
+			// supersonic starts true so no boom plays unless speed first drops below 320.
+			if(supersonic==false){
+				supersonic=true;
 			sonicBoom.Play();}}
 	else if (Level.ActiveLevel.ActiveAircraft.Velocita<320.0f){
-		Match1=false;}
+		supersonic=false;}
 	}
 }
