@@ -3,9 +3,6 @@ using System.Collections;
 
 public class AircraftBase  : ReplayObject
 {
-    public AircraftBase()
-    {
-    }
 #region Aircraft Paramters
     public bool AileronRudder = true;
     public float AltitudeUpdateInterval = 0.5f;

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class Level_Mission : Level_Scenario {
     protected string missionName;
-    static System.Collections.Generic.Dictionary<string, int> dv;
-
-    public Level_Mission() : base() { }
 
     protected override void Awake() {
 		// The full edition chains Mission1 through Mission9 in order.

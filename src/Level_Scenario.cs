@@ -227,7 +227,7 @@ public class Level_Scenario : Level
         base.Awake ();
 
         // Keys are per scenario and per local user. Time is stored in milliseconds and read back
-        // as whole seconds by integer division, e.g. 83456 gives 83.
+        // in seconds, e.g. 83456 gives 83.456.
         BestScore = PlayerPrefs.GetInt ("BestScore" + Master.CurrentScenario.ID + Social.localUser.id, 0);
         BestSavedTime = PlayerPrefs.GetInt ("BestTime" + Master.CurrentScenario.ID + Social.localUser.id, 0) / 1000f;
     }

@@ -22,7 +22,7 @@ using UnityEngine;
 	    {
 	        // Offset is applied along the projector's own axes, which still hold last frame's
 	        // rotation because the rotation is set afterwards.
-	        this.transform.position = new Vector3(this.shadowTarget.position.x, this.shadowTarget.position.y, this.shadowTarget.position.z) + (this.transform.forward * Offset.z +
+	        this.transform.position = this.shadowTarget.position + (this.transform.forward * Offset.z +
 	            this.transform.up * Offset.y + this.transform.right * Offset.x);
 
 	        // Pitch 90 points the projector straight down, and it follows only the aircraft's
