@@ -181,8 +181,8 @@ public class GUIFlapsSlider : MonoBehaviour {
             if (Input.touchCount > 0)
             {
                 Rect touchRect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2.0f,
-                                             Screen.height * transform.position.y - buttonRect.height / 2.0f,
-                                             buttonRect.width, buttonRect.height);
+                                          Screen.height * transform.position.y - buttonRect.height / 2.0f,
+                                          buttonRect.width, buttonRect.height);
 
                 foreach (Touch touch in Input.touches)
                 {
@@ -231,8 +231,8 @@ public class GUIFlapsSlider : MonoBehaviour {
                 if (Input.GetMouseButtonDown(0))
                 {
                     Rect touchRect = new Rect(Screen.width * transform.position.x - buttonRect.width / 2.0f,
-                                                 Screen.height * transform.position.y - buttonRect.height / 2.0f,
-                                                 buttonRect.width, buttonRect.height);
+                                              Screen.height * transform.position.y - buttonRect.height / 2.0f,
+                                              buttonRect.width, buttonRect.height);
 
                     if (!dragging && touchRect.Contains(Input.mousePosition))
                     {
